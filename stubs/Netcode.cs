@@ -1,0 +1,25 @@
+// A plain stand-in for Unity's Netcode for GameObjects: the members that the plugin calls. There is no
+// network; spawning an object only marks it spawned.
+using UnityEngine;
+
+namespace Unity.Netcode
+{
+    public class NetworkBehaviour : MonoBehaviour
+    {
+        public virtual void OnGainedOwnership() { }
+    }
+
+    public class NetworkObject : MonoBehaviour
+    {
+        public bool IsSpawned { get; private set; }
+
+        public void Spawn(bool destroyWithScene = false) { }
+    }
+
+    public class NetworkManager : MonoBehaviour { }
+}
+
+namespace Unity.Netcode.Transports.UTP
+{
+    public class UnityTransport : MonoBehaviour { }
+}
