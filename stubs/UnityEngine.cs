@@ -2,18 +2,38 @@
 // code to build and run outside the game. It renders nothing and plays no sound.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
     public class Object
     {
+        // Every Object made, so that the finds see it.
+        internal static readonly List<Object> all = new List<Object>();
+
+        public Object() { all.Add(this); }
+
         public string name { get; set; }
 
         public static implicit operator bool(Object exists) => exists != null;
 
         public static T FindAnyObjectByType<T>() where T : Object => null;
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => null;
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+        {
+            var copy = new GameObject(original.name + "(Clone)");
+            foreach (var component in original.components.Where(c => !(c is Transform)))
+            {
+                var clone = (Component)component.MemberwiseClone();
+                all.Add(clone);
+                copy.Attach(clone);
+            }
+            copy.transform.position = position;
+            return copy;
+        }
 
         public static void DontDestroyOnLoad(Object target) { }
     }
@@ -25,7 +45,13 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        public GameObject(string name) { this.name = name; }
+        internal readonly List<Component> components = new List<Component>();
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            AddComponent<Transform>();
+        }
 
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
@@ -37,15 +63,34 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type componentType) => null;
+        // Makes the component, attaches it and calls its Awake, as Unity does.
+        public Component AddComponent(Type componentType)
+        {
+            var component = (Component)Activator.CreateInstance(componentType);
+            Attach(component);
+            componentType.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
+            return component;
+        }
 
-        public T GetComponent<T>() where T : Component => null;
+        // A RectTransform added to a GameObject takes the place of its Transform.
+        internal void Attach(Component component)
+        {
+            component.gameObject = this;
+            if (component is Transform replacement)
+            {
+                components.Remove(transform);
+                transform = replacement;
+            }
+            components.Add(component);
+        }
+
+        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         public T GetComponentInChildren<T>() where T : Component => null;
 
         public static GameObject Find(string name) => null;
 
-        public static GameObject[] FindGameObjectsWithTag(string tag) => new GameObject[0];
+        public static GameObject[] FindGameObjectsWithTag(string tag) => all.OfType<GameObject>().Where(g => g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -123,7 +168,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        public static int Range(int minInclusive, int maxExclusive) => minInclusive;
+        public static int Range(int minInclusive, int maxExclusive) => System.Random.Shared.Next(minInclusive, maxExclusive);
     }
 
     public class AudioClip : Object { }
@@ -146,9 +191,32 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        public static AssetBundle LoadFromFile(string path) => null;
+        // The placeholder bundle is a text file: one asset a line, its path and the component types of its prefab.
+        private Dictionary<string, string[]> assets;
 
-        public T LoadAsset<T>(string name) where T : Object => null;
+        public static AssetBundle LoadFromFile(string path) => File.Exists(path)
+            ? new AssetBundle { assets = File.ReadAllLines(path).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(a => a.Length > 0).ToDictionary(a => a[0], a => a.Skip(1).ToArray()) }
+            : null;
+
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            if (!assets.TryGetValue(name, out var componentNames))
+            {
+                return null;
+            }
+            var asset = Activator.CreateInstance<T>();
+            asset.name = Path.GetFileNameWithoutExtension(name);
+            foreach (var field in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            {
+                var prefab = new GameObject(asset.name);
+                foreach (var componentName in componentNames)
+                {
+                    prefab.AddComponent(typeof(AssetBundle).Assembly.GetTypes().First(t => t.Name == componentName));
+                }
+                field.SetValue(asset, prefab);
+            }
+            return asset;
+        }
     }
 
     public class ScriptableObject : Object { }

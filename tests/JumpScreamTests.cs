@@ -1,0 +1,44 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using LethalLib.Modules;
+using moose.dev;
+using Xunit;
+
+// The plugin starts once per run, its statics and patches being process-wide: every test shares this game.
+public class GameFixture
+{
+    public readonly Program Game;
+
+    public GameFixture()
+    {
+        Directory.CreateDirectory("BepInEx/config");
+        File.WriteAllText("BepInEx/config/solrerio.jumpscream.cfg", "[Config]\nScreamTriggerPercent = 100\n");
+        var screams = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllBytes(Path.Combine(screams, "one.wav"), Encoding.Latin1.GetBytes("RIFF\n\0\0\0WAVEfmt "));
+        File.WriteAllBytes(Path.Combine(screams, "two.OGG"), Encoding.Latin1.GetBytes("OggS\0\u0002"));
+        File.WriteAllText(Path.Combine(screams, "three.mp3"), "not audio");
+        File.WriteAllText(Path.Combine(screams, "notes.txt"), "OggS");
+        Game = Program.Start(screams);
+    }
+}
+
+public class JumpScreamTests : IClassFixture<GameFixture>
+{
+    private readonly Program game;
+
+    public JumpScreamTests(GameFixture fixture) { game = fixture.Game; }
+
+    [Fact]
+    public void StartReadsSettingsLoadsScreamsMusicAndRegistersScrap()
+    {
+        Assert.Equal(100, JumpScreamPlugin.ScreamTriggerPercent.Value);
+        Assert.Equal(30.0, JumpScreamPlugin.ScreamTimeoutSeconds.Value);
+        Assert.Contains("ScreamTimeout = 30", File.ReadAllText("BepInEx/config/solrerio.jumpscream.cfg"));
+        Assert.Equal(new[] { "JumpScream", "JumpScream" }, JumpScreamPlugin.Screams.Select(c => c.name));
+        Assert.Equal(Enumerable.Range(1, 9).Select(i => $"Music{i}.mp3"), JumpScreamPlugin.MusicBoxClips.Select(c => c.name).OrderBy(n => n));
+        Assert.Equal(new[] { ("PeanutButter", 60, Levels.LevelTypes.All), ("BirthdayCake", 60, Levels.LevelTypes.All) },
+            Items.scrapItems.Select(s => (s.item.name, s.rarity, s.levels)));
+        Assert.Equal(Items.scrapItems.Select(s => s.item.spawnPrefab), NetworkPrefabs.prefabs);
+    }
+}
