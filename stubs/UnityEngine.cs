@@ -186,7 +186,8 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        // The stand-in's speaker: a line naming the GameObject and the clip.
+        public void PlayOneShot(AudioClip clip, float volumeScale) => Console.WriteLine($"{gameObject.name} plays {clip?.name}");
     }
 
     public class AssetBundle : Object

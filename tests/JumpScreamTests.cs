@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -40,5 +41,30 @@ public class JumpScreamTests : IClassFixture<GameFixture>
         Assert.Equal(new[] { ("PeanutButter", 60, Levels.LevelTypes.All), ("BirthdayCake", 60, Levels.LevelTypes.All) },
             Items.scrapItems.Select(s => (s.item.name, s.rarity, s.levels)));
         Assert.Equal(Items.scrapItems.Select(s => s.item.spawnPrefab), NetworkPrefabs.prefabs);
+    }
+
+    [Fact]
+    public void DoorOneShotsPlayScreamsByNameAndTimeout()
+    {
+        JumpScreamPlugin.ScreamTimeoutSeconds.Value = 0;
+        var indexes = new[] { "DoorOpen1", "entranceteleportA" }.Select(clip =>
+        {
+            var before = DateTimeOffset.Now;
+            var index = JumpScreamDoors.lastPlayedIndex;
+            game.Handle("door " + clip);
+            Assert.True(JumpScreamDoors.lastScreamPlayed >= before);
+            Assert.NotEqual(index, JumpScreamDoors.lastPlayedIndex);
+            return JumpScreamDoors.lastPlayedIndex;
+        }).ToList();
+        Assert.NotEqual(indexes[0], indexes[1]);
+
+        var played = JumpScreamDoors.lastScreamPlayed;
+        game.Handle("door Footstep");
+        game.Handle("door JumpScream");
+        Assert.Equal(played, JumpScreamDoors.lastScreamPlayed);
+
+        JumpScreamPlugin.ScreamTimeoutSeconds.Value = 30;
+        game.Handle("door DoorOpen2");
+        Assert.Equal(played, JumpScreamDoors.lastScreamPlayed);
     }
 }
