@@ -180,9 +180,17 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
 
-        public void Play() { }
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine($"{gameObject.name} plays {clip?.name}");
+        }
 
-        public void Stop() { }
+        public void Stop()
+        {
+            isPlaying = false;
+            Console.WriteLine($"{gameObject.name} stops");
+        }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using LethalLib.Modules;
+using UnityEngine;
 using moose.dev;
 using Xunit;
 
@@ -66,5 +68,29 @@ public class JumpScreamTests : IClassFixture<GameFixture>
         JumpScreamPlugin.ScreamTimeoutSeconds.Value = 30;
         game.Handle("door DoorOpen2");
         Assert.Equal(played, JumpScreamDoors.lastScreamPlayed);
+    }
+
+    [Fact]
+    public void RecordPlayerAndBoomboxPlayTheBundledTracks()
+    {
+        game.RecordPlayer.clip = new AudioClip { name = "RecordPlayerJazz" };
+        game.Handle("record");
+        Assert.Matches("^Music[1-9].mp3$", game.RecordPlayer.clip.name);
+
+        Assert.Equal(9, game.Boombox.musicAudios.Length);
+        var first = JumpScreamPlugin.MusicBoxClips.Peek();
+        foreach (var _ in "12")
+        {
+            var front = JumpScreamPlugin.MusicBoxClips.Peek();
+            game.Handle("boombox on");
+            Assert.Same(front, game.Boombox.boomboxAudio.clip);
+            Assert.True(game.Boombox.boomboxAudio.isPlaying && game.Boombox.isPlayingMusic);
+        }
+        Assert.NotSame(first, game.Boombox.boomboxAudio.clip);
+        var timesPlayed = typeof(BoomboxItem).GetField("timesPlayedWithoutTurningOff", BindingFlags.Instance | BindingFlags.NonPublic);
+        timesPlayed.SetValue(game.Boombox, 3);
+        game.Handle("boombox off");
+        Assert.False(game.Boombox.boomboxAudio.isPlaying || game.Boombox.isPlayingMusic);
+        Assert.Equal(0, timesPlayed.GetValue(game.Boombox));
     }
 }
