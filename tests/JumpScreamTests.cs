@@ -93,4 +93,23 @@ public class JumpScreamTests : IClassFixture<GameFixture>
         Assert.False(game.Boombox.boomboxAudio.isPlaying || game.Boombox.isPlayingMusic);
         Assert.Equal(0, timesPlayed.GetValue(game.Boombox));
     }
+
+    [Fact]
+    public void CakePlaysItsSongOnlyWhileHeldAndUsed()
+    {
+        var audio = game.Scrap["BirthdayCake"].gameObject.GetComponent<AudioSource>();
+        game.Handle("use BirthdayCake");
+        Assert.False(audio.isPlaying);
+
+        game.Handle("grab BirthdayCake");
+        game.Handle("use BirthdayCake");
+        Assert.True(audio.isPlaying);
+        Assert.Equal("birthday", audio.clip.name);
+        game.Handle("use BirthdayCake");
+        Assert.False(audio.isPlaying);
+
+        game.Handle("use BirthdayCake");
+        game.Handle("drop BirthdayCake");
+        Assert.False(audio.isPlaying);
+    }
 }
