@@ -62,7 +62,7 @@ public class Program
         new GameObject("Terminal").AddComponent<Terminal>().moonsCatalogueList = new[] { moon };
         for (int i = 0; i < 3; i++)
         {
-            new GameObject("OutsideAINode") { tag = "OutsideAINode" }.transform.position = new Vector3(10f * i, 0f, -5f * i);
+            new GameObject("OutsideAINode") { tag = "OutsideAINode" }.transform.position = new Vector3(10f * i, 0f, 5f * i);
         }
 
         game.Door = new GameObject("Door").AddComponent<AudioSource>();

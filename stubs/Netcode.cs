@@ -13,7 +13,12 @@ namespace Unity.Netcode
     {
         public bool IsSpawned { get; private set; }
 
-        public void Spawn(bool destroyWithScene = false) { }
+        public void Spawn(bool destroyWithScene = false)
+        {
+            IsSpawned = true;
+            var position = transform.position;
+            System.Console.WriteLine($"{gameObject.name} spawned on the network at ({position.x}, {position.y}, {position.z})");
+        }
     }
 
     public class NetworkManager : MonoBehaviour { }

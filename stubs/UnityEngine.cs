@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -20,7 +21,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object exists) => exists != null;
 
-        public static T FindAnyObjectByType<T>() where T : Object => null;
+        public static T FindAnyObjectByType<T>() where T : Object => all.OfType<T>().FirstOrDefault();
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
@@ -40,7 +41,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => new T[0];
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.all.OfType<T>().ToArray();
     }
 
     public class GameObject : Object
@@ -86,9 +87,23 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() where T : Component => null;
+        public T GetComponentInChildren<T>() where T : Component =>
+            GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
-        public static GameObject Find(string name) => null;
+        // By name, or by a path such as "Systems/UI/Canvas" that ends at the GameObject.
+        public static GameObject Find(string name) => all.OfType<GameObject>().FirstOrDefault(g =>
+        {
+            var transform = g.transform;
+            foreach (var part in name.Split('/').Reverse())
+            {
+                if (transform?.gameObject.name != part)
+                {
+                    return false;
+                }
+                transform = transform.parent;
+            }
+            return true;
+        });
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => all.OfType<GameObject>().Where(g => g.tag == tag).ToArray();
     }
@@ -103,7 +118,15 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => new Coroutine();
+        // Runs the routine to its first yield at once; a WaitForSeconds resumes it after that many real seconds.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine.MoveNext() && routine.Current is WaitForSeconds wait)
+            {
+                Task.Delay(TimeSpan.FromSeconds(wait.seconds)).ContinueWith(_ => StartCoroutine(routine));
+            }
+            return new Coroutine();
+        }
     }
 
     public class Coroutine { }
@@ -117,13 +140,20 @@ namespace UnityEngine
 
     public class Transform : Component
     {
+        internal readonly List<Transform> children = new List<Transform>();
+
         public Vector3 position { get; set; }
         public Vector3 localScale { get; set; }
         public Transform parent { get; private set; }
 
-        public void SetParent(Transform parent) { this.parent = parent; }
+        public void SetParent(Transform parent)
+        {
+            this.parent?.children.Remove(this);
+            this.parent = parent;
+            parent?.children.Add(this);
+        }
 
-        public void SetAsLastSibling() { }
+        public void SetAsLastSibling() => SetParent(parent);
     }
 
     public class RectTransform : Transform
@@ -163,7 +193,8 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        public static int NameToLayer(string layerName) => -1;
+        // Unity's built-in layers; -1 for any other name.
+        public static int NameToLayer(string layerName) => Array.IndexOf(new[] { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" }, layerName);
     }
 
     public static class Random

@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using JumpScream;
 using LethalLib.Modules;
+using Unity.Netcode;
 using UnityEngine;
 using moose.dev;
 using Xunit;
@@ -112,4 +115,27 @@ public class JumpScreamTests : IClassFixture<GameFixture>
         game.Handle("drop BirthdayCake");
         Assert.False(audio.isPlaying);
     }
+
+    [Fact]
+    public void PeanutButterCallsAnEyelessDogAndTellsTheHud()
+    {
+        var nodes = GameObject.FindGameObjectsWithTag("OutsideAINode").Select(n => n.transform.position).ToList();
+        var plugin = JumpScreamPlugin.Instance;
+        foreach (var message in ((PeanutButterScript)game.Scrap["PeanutButter"]).SpawnMessages.Take(2))
+        {
+            var dogs = SpawnedDogs().Length;
+            for (int roll = 0; roll < 8 && SpawnedDogs().Length == dogs; roll++)
+            {
+                game.Handle("grab PeanutButter");
+            }
+            Assert.Contains(Assert.Single(SpawnedDogs().Skip(dogs)).transform.position, nodes);
+            Assert.True(plugin.textObject.activeSelf);
+            Assert.Equal(message, plugin.textComponent.text);
+        }
+        Thread.Sleep(6000);
+        Assert.False(plugin.textObject.activeSelf);
+    }
+
+    private static NetworkObject[] SpawnedDogs() =>
+        Resources.FindObjectsOfTypeAll<NetworkObject>().Where(n => n.IsSpawned && n.gameObject.name == "MouthDog(Clone)").ToArray();
 }

@@ -52,9 +52,9 @@ namespace JumpScream
 
                 var outsideDangerNodes = GameObject.FindGameObjectsWithTag("OutsideAINode");
 
-                // Int Range excludes the upper bound, so the last node is never chosen, and an
-                // empty node array throws.
-                var position = outsideDangerNodes[UnityEngine.Random.Range(0, outsideDangerNodes.Length - 1)].transform.position;
+                // Int Range excludes the upper bound, so every node can be chosen, and an empty
+                // node array throws.
+                var position = outsideDangerNodes[UnityEngine.Random.Range(0, outsideDangerNodes.Length)].transform.position;
 
                 var enemies = GetEnemies();
 
