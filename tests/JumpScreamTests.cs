@@ -82,7 +82,7 @@ public class JumpScreamTests : IClassFixture<GameFixture>
 
         Assert.Equal(9, game.Boombox.musicAudios.Length);
         var first = JumpScreamPlugin.MusicBoxClips.Peek();
-        foreach (var _ in "12")
+        for (int start = 0; start < 2; start++)
         {
             var front = JumpScreamPlugin.MusicBoxClips.Peek();
             game.Handle("boombox on");
