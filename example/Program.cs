@@ -49,7 +49,7 @@ public class Program
         hud.AddComponent<HUDManager>().UIAudio = hud.AddComponent<AudioSource>();
         new GameObject("RoundManager").AddComponent<RoundManager>();
         new TMP_FontAsset { name = "b", material = new Material() };
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        new GameObject("NetworkManager").AddComponent<NetworkManager>().IsServer = true;
 
         var dog = new GameObject("MouthDog");
         dog.AddComponent<NetworkObject>();

@@ -1,5 +1,5 @@
 // A plain stand-in for Unity's Netcode for GameObjects: the members that the plugin calls. There is no
-// network; spawning an object only marks it spawned.
+// network; only a server may spawn an object, and spawning only marks it spawned.
 using UnityEngine;
 
 namespace Unity.Netcode
@@ -15,13 +15,20 @@ namespace Unity.Netcode
 
         public void Spawn(bool destroyWithScene = false)
         {
+            if (!FindAnyObjectByType<NetworkManager>().IsServer)
+            {
+                throw new System.InvalidOperationException("Only server can spawn NetworkObjects");
+            }
             IsSpawned = true;
             var position = transform.position;
             System.Console.WriteLine($"{gameObject.name} spawned on the network at ({position.x}, {position.y}, {position.z})");
         }
     }
 
-    public class NetworkManager : MonoBehaviour { }
+    public class NetworkManager : MonoBehaviour
+    {
+        public bool IsServer { get; set; }
+    }
 }
 
 namespace Unity.Netcode.Transports.UTP

@@ -121,17 +121,28 @@ public class JumpScreamTests : IClassFixture<GameFixture>
     {
         var nodes = GameObject.FindGameObjectsWithTag("OutsideAINode").Select(n => n.transform.position).ToList();
         var plugin = JumpScreamPlugin.Instance;
-        foreach (var message in ((PeanutButterScript)game.Scrap["PeanutButter"]).SpawnMessages.Take(2))
+        var jar = (PeanutButterScript)game.Scrap["PeanutButter"];
+        var chance = typeof(PeanutButterScript).GetField("spawnChance", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (var message in jar.SpawnMessages.Take(2))
         {
             var dogs = SpawnedDogs().Length;
-            for (int roll = 0; roll < 8 && SpawnedDogs().Length == dogs; roll++)
-            {
-                game.Handle("grab PeanutButter");
-            }
+            chance.SetValue(jar, 1000);
+            game.Handle("grab PeanutButter");
             Assert.Contains(Assert.Single(SpawnedDogs().Skip(dogs)).transform.position, nodes);
             Assert.True(plugin.textObject.activeSelf);
             Assert.Equal(message, plugin.textComponent.text);
+            Assert.Equal(500, chance.GetValue(jar));
         }
+
+        // A client's roll spawns nothing, and the doubling that follows stays capped.
+        var network = UnityEngine.Object.FindAnyObjectByType<NetworkManager>();
+        network.IsServer = false;
+        var clientDogs = SpawnedDogs().Length;
+        chance.SetValue(jar, 1000);
+        game.Handle("grab PeanutButter");
+        network.IsServer = true;
+        Assert.Equal(clientDogs, SpawnedDogs().Length);
+        Assert.Equal(500, chance.GetValue(jar));
         Thread.Sleep(6000);
         Assert.False(plugin.textObject.activeSelf);
     }

@@ -34,6 +34,8 @@ namespace JumpScream
             // ignored.
             if (playerHeldBy && itemAudio != null)
             {
+                // A song that ended by itself no longer counts as playing.
+                isPlaying = itemAudio.isPlaying;
                 if (buttonDown && !isPlaying)
                 {
                     itemAudio.Play();

@@ -26,11 +26,11 @@ namespace JumpScream
         };
 
         /// <summary>
-        /// Every instance replaces the shared static log source.
+        /// The first instance creates the shared static log source, and every later one reuses it.
         /// </summary>
         public PeanutButterScript()
         {
-            Log = BepInEx.Logging.Logger.CreateLogSource("solrerio.jumpscream");
+            Log ??= BepInEx.Logging.Logger.CreateLogSource("solrerio.jumpscream");
         }
 
         /// <summary>
@@ -59,14 +59,14 @@ namespace JumpScream
                 var enemies = GetEnemies();
 
                 var mouthDog = enemies.Where(enemy => enemy.enemyType.enemyName.Contains("mouthdog", System.StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
-                if (mouthDog != null)
+                // Only the server may spawn on the network, so a client's roll spawns nothing.
+                if (mouthDog != null && networkManager.IsServer)
                 {
                     GameObject newObject = Object.Instantiate(mouthDog.enemyType.enemyPrefab, position, Quaternion.Euler(Vector3.zero));
                     newObject.gameObject.GetComponentInChildren<NetworkObject>().Spawn(true);
                     JumpScreamPlugin.Instance.DisplayText(SpawnMessages[Next]);
                     // A successful spawn halves the chance (10 to 5), and the doubling below then
-                    // brings it back to 10. A failed roll doubles it, e.g. 10, 20, 40, and it
-                    // keeps growing without limit.
+                    // brings it back to 10. A failed roll doubles it, e.g. 10, 20, 40, up to 500.
                     spawnChance /= 2;
                     Next++;
                     // The messages cycle in order and wrap around after the last one.
@@ -74,12 +74,12 @@ namespace JumpScream
                 }
             }
             // The value is floored at 1 so that the doubling can bring it back up after repeated
-            // halving.
+            // halving, and capped at 500, one pickup in two, so that no pickup spawns for certain.
             if (spawnChance < 1)
             {
                 spawnChance = 1;
             }
-            spawnChance *= 2;
+            spawnChance = System.Math.Min(spawnChance * 2, 500);
         }
 
         /// <summary>
