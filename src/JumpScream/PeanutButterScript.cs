@@ -30,7 +30,7 @@ namespace JumpScream
         /// </summary>
         public PeanutButterScript()
         {
-            Log ??= BepInEx.Logging.Logger.CreateLogSource("solrerio.jumpscream");
+            Log ??= BepInEx.Logging.Logger.CreateLogSource(JumpScreamPlugin.modGUID);
         }
 
         /// <summary>

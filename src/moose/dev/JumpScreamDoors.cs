@@ -30,7 +30,7 @@ namespace moose.dev
 
             // The cheap checks come first; the random roll is only reached for door clips that are
             // past the cooldown.
-            if (clip?.name?.Equals("JumpScream", StringComparison.OrdinalIgnoreCase) != true && // JumpScream won't retrigger itself
+            if (clip?.name?.Equals(JumpScreamPlugin.modName, StringComparison.OrdinalIgnoreCase) != true && // JumpScream won't retrigger itself
                 now >= lastScreamPlayed.AddSeconds(JumpScreamPlugin.ScreamTimeoutSeconds.Value) &&
                 doors.Any(door => audioTrigger.Contains(door, StringComparison.OrdinalIgnoreCase)) &&
                 new System.Random().Next(100) < JumpScreamPlugin.ScreamTriggerPercent.Value &&
