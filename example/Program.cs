@@ -47,7 +47,6 @@ public class Program
         new GameObject("Canvas").transform.SetParent(ui.transform);
         var hud = new GameObject("HUDManager");
         hud.AddComponent<HUDManager>().UIAudio = hud.AddComponent<AudioSource>();
-        new GameObject("RoundManager").AddComponent<RoundManager>();
         new TMP_FontAsset { name = "b", material = new Material() };
         new GameObject("NetworkManager").AddComponent<NetworkManager>().IsServer = true;
 

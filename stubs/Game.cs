@@ -72,13 +72,6 @@ public class Terminal : NetworkBehaviour
     public SelectableLevel[] moonsCatalogueList;
 }
 
-public class RoundManager : NetworkBehaviour
-{
-    public static RoundManager Instance;
-
-    private void Awake() => Instance = this;
-}
-
 public class HUDManager : NetworkBehaviour
 {
     public static HUDManager Instance;

@@ -19,8 +19,7 @@ namespace JumpScream
             // The bundled song is only used when the prefab has no clip of its own.
             if (itemAudio.clip == null)
             {
-                var newCake = JumpScreamPlugin.Assets.LoadAsset<AudioClip>("Assets/birthday.mp3");
-                this.itemAudio.clip = newCake;
+                itemAudio.clip = JumpScreamPlugin.Assets.LoadAsset<AudioClip>("Assets/birthday.mp3");
                 itemAudio.pitch = 1.0f;
                 itemAudio.volume = 1.0f;
             }

@@ -47,7 +47,6 @@ namespace JumpScream
         {
             if (UnityEngine.Random.Range(0, 1000) < spawnChance)
             {
-                var roundManager = RoundManager.Instance;
                 var networkManager = Object.FindAnyObjectByType<NetworkManager>();
 
                 var outsideDangerNodes = GameObject.FindGameObjectsWithTag("OutsideAINode");

@@ -176,7 +176,7 @@ namespace moose.dev
 
             // The behaviour script is added to the bundle's prefab before it is registered, so
             // every networked spawn carries it.
-            var peanutButterScript = (GrabbableObject)newScrap.spawnPrefab.AddComponent<PeanutButterScript>();
+            var peanutButterScript = newScrap.spawnPrefab.AddComponent<PeanutButterScript>();
 
             peanutButterScript.grabbable = true;
             peanutButterScript.isInFactory = true;
@@ -196,7 +196,7 @@ namespace moose.dev
 
             var cake = Assets.LoadAsset<Item>("Assets/BirthdayCake.asset");
 
-            var cakeScript = (GrabbableObject)cake.spawnPrefab.AddComponent<BirthdayCakeMusic>();
+            var cakeScript = cake.spawnPrefab.AddComponent<BirthdayCakeMusic>();
 
             cakeScript.grabbable = true;
             cakeScript.isInFactory = true;
