@@ -16,7 +16,7 @@ namespace JumpScream
         /// The chance is measured out of 1000, so 10 means 1%.
         /// </summary>
         int spawnChance = 10;
-        internal int Next = 0;
+        internal int NextMessage = 0;
 
         internal string[] SpawnMessages = new string[]
         {
@@ -63,13 +63,13 @@ namespace JumpScream
                 {
                     GameObject newObject = Object.Instantiate(mouthDog.enemyType.enemyPrefab, position, Quaternion.Euler(Vector3.zero));
                     newObject.gameObject.GetComponentInChildren<NetworkObject>().Spawn(true);
-                    JumpScreamPlugin.Instance.DisplayText(SpawnMessages[Next]);
+                    JumpScreamPlugin.Instance.DisplayText(SpawnMessages[NextMessage]);
                     // A successful spawn halves the chance (10 to 5), and the doubling below then
                     // brings it back to 10. A failed roll doubles it, e.g. 10, 20, 40, up to 500.
                     spawnChance /= 2;
-                    Next++;
+                    NextMessage++;
                     // The messages cycle in order and wrap around after the last one.
-                    Next %= SpawnMessages.Length;
+                    NextMessage %= SpawnMessages.Length;
                 }
             }
             // The value is floored at 1 so that the doubling can bring it back up after repeated

@@ -24,7 +24,7 @@ namespace moose.dev
 
         {
             // A null clip becomes an empty name and matches no door.
-            string audioTrigger = clip?.name ?? "";
+            string clipName = clip?.name ?? "";
 
             DateTimeOffset now = DateTimeOffset.Now;
 
@@ -32,7 +32,7 @@ namespace moose.dev
             // past the cooldown.
             if (clip?.name?.Equals(JumpScreamPlugin.modName, StringComparison.OrdinalIgnoreCase) != true && // JumpScream won't retrigger itself
                 now >= lastScreamPlayed.AddSeconds(JumpScreamPlugin.ScreamTimeoutSeconds.Value) &&
-                doors.Any(door => audioTrigger.Contains(door, StringComparison.OrdinalIgnoreCase)) &&
+                doors.Any(door => clipName.Contains(door, StringComparison.OrdinalIgnoreCase)) &&
                 new System.Random().Next(100) < JumpScreamPlugin.ScreamTriggerPercent.Value &&
                 JumpScreamPlugin.Screams.Count > 0)
             {
@@ -44,13 +44,13 @@ namespace moose.dev
                 while (nextIndex == lastPlayedIndex && JumpScreamPlugin.Screams.Count > 1); // Ensure the same clip does not play consecutively
 
 
-                AudioClip trigger = JumpScreamPlugin.Screams[nextIndex];
+                AudioClip scream = JumpScreamPlugin.Screams[nextIndex];
 
                 try
                 {
                     lock (screamLock)
                     {
-                        HUDManager.Instance.UIAudio.PlayOneShot(trigger);
+                        HUDManager.Instance.UIAudio.PlayOneShot(scream);
                     }
                     // The cooldown and last index update only if playback did not throw.
                     lastScreamPlayed = now;

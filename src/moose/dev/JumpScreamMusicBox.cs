@@ -24,12 +24,12 @@ namespace moose.dev
         {
             if (startMusic)
             {
-                var boombox = JumpScreamPlugin.MusicBoxClips;
+                var musicBoxClips = JumpScreamPlugin.MusicBoxClips;
                 // Rotating the queue makes boomboxes step through the tracks in order, with each
                 // start moving on to the next one.
-                AudioClip clip = boombox.Dequeue();
-                boombox.Enqueue(clip);
-                __instance.musicAudios = boombox.ToArray();
+                AudioClip clip = musicBoxClips.Dequeue();
+                musicBoxClips.Enqueue(clip);
+                __instance.musicAudios = musicBoxClips.ToArray();
 
                 __instance.boomboxAudio.clip = clip;
                 __instance.boomboxAudio.pitch = 1f;

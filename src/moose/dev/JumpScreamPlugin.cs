@@ -172,23 +172,23 @@ namespace moose.dev
 
             #region PeanutButter
 
-            var newScrap = Assets.LoadAsset<Item>("Assets/PeanutButter.asset");
+            var peanutButter = Assets.LoadAsset<Item>("Assets/PeanutButter.asset");
 
             // The behaviour script is added to the bundle's prefab before it is registered, so
             // every networked spawn carries it.
-            var peanutButterScript = newScrap.spawnPrefab.AddComponent<PeanutButterScript>();
+            var peanutButterScript = peanutButter.spawnPrefab.AddComponent<PeanutButterScript>();
 
             peanutButterScript.grabbable = true;
             peanutButterScript.isInFactory = true;
             peanutButterScript.isInShipRoom = true;
             peanutButterScript.scrapPersistedThroughRounds = true;
-            peanutButterScript.itemProperties = newScrap;
+            peanutButterScript.itemProperties = peanutButter;
             peanutButterScript.isHeld = true;
 
             // The prefab must be registered with the network before it can be spawned across
             // clients.
-            NetworkPrefabs.RegisterNetworkPrefab(newScrap.spawnPrefab);
-            Items.RegisterScrap(newScrap, scrapRarity, Levels.LevelTypes.All);
+            NetworkPrefabs.RegisterNetworkPrefab(peanutButter.spawnPrefab);
+            Items.RegisterScrap(peanutButter, scrapRarity, Levels.LevelTypes.All);
 
             #endregion
 
